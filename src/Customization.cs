@@ -213,6 +213,9 @@ public class Customization : MonoBehaviour {
 		GameManager.manager.SetBackground();
 		GameManager.manager.SetDPI();
 		oneMM = GameManager.manager.oneMM;
+		gsScaleDivisionBlack = GameManager.manager.CreateGUIStyle(Color.black, 10f * oneMM);
+		gsScaleDivisionRed = GameManager.manager.CreateGUIStyle(Color.red, 10f * oneMM);
+		InitSmallButtons();
 		GameManager.manager.PlaySound();
 	}
 
