@@ -73,8 +73,17 @@ public class GameManager : MonoBehaviour {
 			bf.Binder = new SettingsBinder();
 			FileStream file = File.Open (Application.persistentDataPath + "/tools.dat", FileMode.Open);
 
-			settings = (Settings)bf.Deserialize(file);
+			try {
+				settings = (Settings)bf.Deserialize(file);
+			}
+			catch (SerializationException) {
+				//an unreadable settings file is replaced by the defaults
+				settings = null;
+			}
 			file.Close();
+			if (settings == null) {
+				InitSettings();
+			}
 		}
 		else {
 			//if this is the first time startup
@@ -177,6 +186,9 @@ public class GameManager : MonoBehaviour {
 			adUnitId = "unexpected_platform";
 		#endif
 
+		if (interstitial != null) {
+			interstitial.Destroy();
+		}
 		interstitial = new InterstitialAd(adUnitId);
 
 		interstitial.OnAdLoaded += HandleInterstitialLoaded;

@@ -60,7 +60,7 @@ public class Ruler : MonoBehaviour
                         // two fingers on one half both move the same caliper.
                         if (touch.position.x > 0 && touch.position.x < Screen.width / 2)
                         {
-                            if (GameManager.manager.caliper1 + touch.deltaPosition.x > 0 && GameManager.manager.caliper1 + touch.deltaPosition.x < Screen.width / 2)
+                            if (GameManager.manager.caliper1 + touch.deltaPosition.x / 15.0f * oneMM > 0 && GameManager.manager.caliper1 + touch.deltaPosition.x / 15.0f * oneMM < Screen.width / 2)
                             {
                                 // The drag is scaled: with oneMM = 10, a 30-pixel move shifts the
                                 // caliper 30 / 15 * 10 = 20 pixels.
@@ -69,7 +69,7 @@ public class Ruler : MonoBehaviour
                         }
                         else
                         {
-                            if (GameManager.manager.caliper2 + touch.deltaPosition.x > Screen.width / 2 && GameManager.manager.caliper2 + touch.deltaPosition.x < Screen.width)
+                            if (GameManager.manager.caliper2 + touch.deltaPosition.x / 15.0f * oneMM > Screen.width / 2 && GameManager.manager.caliper2 + touch.deltaPosition.x / 15.0f * oneMM < Screen.width)
                             {
                                 GameManager.manager.caliper2 += touch.deltaPosition.x / 15.0f * oneMM;
                             }

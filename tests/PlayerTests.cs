@@ -52,7 +52,7 @@ public class PlayerTests : IDisposable {
 	}
 
 	[Fact]
-	public void StartMakesDefaultsReadsThemBackAndRefusesAnotherType() {
+	public void StartMakesDefaultsReadsThemBackAndReplacesAnUnreadableFile() {
 
 		string[] output = Run("screen\n");
 		Assert.Contains(output[0], new[] { "scene Ruler", "scene Level" });
@@ -65,6 +65,11 @@ public class PlayerTests : IDisposable {
 		Run(ToSettings + "press DayNightButtonAction\npress RulerButtonAction\n");
 		Assert.Contains("background backgroundNight", Run("screen\n"));
 
+		byte[] saved = File.ReadAllBytes(Path.Combine(dir, "tools.dat"));
+		File.WriteAllBytes(Path.Combine(dir, "tools.dat"), saved.Take(saved.Length / 2).ToArray());
+		Assert.Contains("background backgroundDay", Run("screen\n"));
+		Assert.True(Saved().isDay);
+
 		File.Delete(Path.Combine(dir, "tools.dat"));
 		Run("", "1080", "1920", "0");
 		Assert.Equal(240f, Saved().customDPI);
@@ -72,9 +77,8 @@ public class PlayerTests : IDisposable {
 		using (FileStream file = File.Create(Path.Combine(dir, "tools.dat"))) {
 			new BinaryFormatter().Serialize(file, new Intruder());
 		}
-		output = Run("screen\n");
-		Assert.Equal("SerializationException: Unexpected type in settings file: PlayerTests+Intruder", output[0]);
-		Assert.DoesNotContain(output, l => l.StartsWith("scene"));
+		Assert.Contains(Run("screen\n")[0], new[] { "scene Ruler", "scene Level" });
+		Assert.Equal(0f, Saved().customDPI);
 	}
 
 	[Fact]
