@@ -56,22 +56,23 @@ public class Ruler : MonoBehaviour
                 switch (touch.phase)
                 {
                     case TouchPhase.Moved:
+                        // The drag is scaled: with oneMM = 10, a 30-pixel move shifts the
+                        // caliper 30 / 15 * 10 = 20 pixels.
+                        float drag = touch.deltaPosition.x / 15.0f * oneMM;
                         // Touches in the left half move caliper1 and all others move caliper2, so
                         // two fingers on one half both move the same caliper.
                         if (touch.position.x > 0 && touch.position.x < Screen.width / 2)
                         {
-                            if (GameManager.manager.caliper1 + touch.deltaPosition.x / 15.0f * oneMM > 0 && GameManager.manager.caliper1 + touch.deltaPosition.x / 15.0f * oneMM < Screen.width / 2)
+                            if (GameManager.manager.caliper1 + drag > 0 && GameManager.manager.caliper1 + drag < Screen.width / 2)
                             {
-                                // The drag is scaled: with oneMM = 10, a 30-pixel move shifts the
-                                // caliper 30 / 15 * 10 = 20 pixels.
-                                GameManager.manager.caliper1 += touch.deltaPosition.x / 15.0f * oneMM;
+                                GameManager.manager.caliper1 += drag;
                             }
                         }
                         else
                         {
-                            if (GameManager.manager.caliper2 + touch.deltaPosition.x / 15.0f * oneMM > Screen.width / 2 && GameManager.manager.caliper2 + touch.deltaPosition.x / 15.0f * oneMM < Screen.width)
+                            if (GameManager.manager.caliper2 + drag > Screen.width / 2 && GameManager.manager.caliper2 + drag < Screen.width)
                             {
-                                GameManager.manager.caliper2 += touch.deltaPosition.x / 15.0f * oneMM;
+                                GameManager.manager.caliper2 += drag;
                             }
                         }
                         break;
