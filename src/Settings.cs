@@ -16,8 +16,4 @@ public class Settings
     /// Tick line width in GUI pixels; a byte limits it to 0–255.
     /// </summary>
     public byte scaleDivisionThickness { get; set; }
-
-    public Settings()
-    {
-    }
 }
