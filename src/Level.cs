@@ -52,8 +52,8 @@ public class Level : MonoBehaviour {
 		dir.Normalize();
 		// Normalized tilt lies in -1..1; shifting by 1 and clamping gives 0..2, so x * width / 2
 		// spans the full screen width.
-		x = Mathf.Clamp(dir.x + 1f, 0f, 2f) * 100 / 100;
-		y = Mathf.Clamp(dir.y + 1f, 0f, 2f) * 100 / 100;
+		x = Mathf.Clamp(dir.x + 1f, 0f, 2f);
+		y = Mathf.Clamp(dir.y + 1f, 0f, 2f);
 
 		// Lerp by frame time smooths sensor jitter; the bubble covers only part of the gap each
 		// frame.
